@@ -60,6 +60,7 @@ public class Controller : MonoBehaviour {
 	private int calls;
 	private int remaining = 10;
 	private int shots;
+	private int bonus;
 	private int total1;
 	private int total2;
 	private int[] score1 = new int[12];
@@ -97,6 +98,17 @@ public class Controller : MonoBehaviour {
 	public Texture2D BackdropTexture1, BackdropTexture2, BackdropTexture3;
 	public float _aiRangeValue, _namesRangeValue;
 
+	public virtual void Start ()
+	{
+		help_show = PlayerPrefs.GetInt ("ft") == 0;
+		p1turn = true;
+		turn_turn = true;
+		rack ();
+		ball = Instantiate (ball_pre);
+		flick = false;
+		hideballbar = false;
+		canplay = true;
+	}
 	public virtual void LateUpdate ()
 	{
 	}
@@ -362,22 +374,82 @@ public class Controller : MonoBehaviour {
 	{
 		transform.position = new Vector3(-805,95, -1180);
 	}
+	/// <summary>
+	/// Counts the roll into the player's frame, or into slots 10 and 11 for the last frame's bonus
+	/// rolls, and sets up the next roll. A frame ends on a strike or after its second roll.
+	/// </summary>
 	public virtual IEnumerator regen ()
 	{
-		{
-			{	
-				{
-					show_score = true;
+		int[] first = p1turn ? score1 : score2;
+		int[] second = p1turn ? score11 : score22;
+		int slot = (p1turn ? wari1 : wari2) + bonus;
+		int knocked = shots == 1 ? 10 : remaining;
+		remaining = standing (pin1) + standing (pin2) + standing (pin3) + standing (pin4) + standing (pin5) + standing (pin6) + standing (pin7) + standing (pin8) + standing (pin9) + standing (pin10);
+		knocked -= remaining;
+		if (shots == 1) {
+			first [slot] = knocked;
+		} else {
+			second [slot] = knocked;
+		}
+		score_calculator ();
+		strike_show = remaining == 0 && shots == 1;
+		spare_show = remaining == 0 && shots == 2;
+		pin_show = remaining > 0;
+		turn_turn = p1turn;
+		foreach (GameObject p in new GameObject[] {pin1, pin2, pin3, pin4, pin5, pin6, pin7, pin8, pin9, pin10}) {
+			if (standing (p) == 0)
+				Destroy (p);
+		}
+		Destroy (ball);
+		ball = Instantiate (ball_pre);
+		flick = false;
+		hideballbar = false;
+		// After a spare in the last frame one bonus roll goes into slot 10; slot 11 only ever takes one.
+		if (remaining == 0 || shots == 2 || slot == 11 || (slot == 10 && first [9] < 10)) {
+			rack ();
+			StartCoroutine (machine_move ());
+			shots = 0;
+			if ((slot == 9 && first [9] + second [9] == 10) || (slot == 10 && first [9] + first [10] == 20)) {
+				bonus++;
+			} else if (slot < 9) {
+				if (p1turn) {
+					wari1++;
+				} else {
+					wari2++;
+				}
+				p1turn = !p1turn;
+			} else {
+				bonus = 0;
+				if (p1turn) {
+					p1turn = false;
+				} else {
+					StartCoroutine (game_over ());
 				}
 			}
-			{	
-				{
-					show_score = true;
-				}
-			}
-
 		}
 		yield break;
+	}
+	int standing (GameObject p)
+	{
+		return (p != null && p.transform.up.y > 0.5f) ? 1 : 0;
+	}
+	/// <summary>
+	/// A fresh rack from pin_pre at emptypoint, in place of the one before.
+	/// </summary>
+	void rack ()
+	{
+		Destroy (pin);
+		pin = Instantiate (pin_pre, emptypoint.transform.position, emptypoint.transform.rotation);
+		pin1 = pin.transform.Find ("pin1").gameObject;
+		pin2 = pin.transform.Find ("pin2").gameObject;
+		pin3 = pin.transform.Find ("pin3").gameObject;
+		pin4 = pin.transform.Find ("pin4").gameObject;
+		pin5 = pin.transform.Find ("pin5").gameObject;
+		pin6 = pin.transform.Find ("pin6").gameObject;
+		pin7 = pin.transform.Find ("pin7").gameObject;
+		pin8 = pin.transform.Find ("pin8").gameObject;
+		pin9 = pin.transform.Find ("pin9").gameObject;
+		pin10 = pin.transform.Find ("pin10").gameObject;
 	}
 	/// <summary>
 	/// Drag angles are in degrees, from Atan2, measured from the positive x axis. From 0 to 88 the
