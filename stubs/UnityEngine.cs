@@ -25,7 +25,7 @@ namespace UnityEngine
 		public static GameObject Instantiate (GameObject original) { return original.copy(null); }
 		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation)
 		{
-			GameObject g = original.copy(null);
+			GameObject g = Instantiate(original);
 			g.transform.position = position;
 			g.transform.rotation = rotation;
 			return g;
@@ -357,9 +357,9 @@ namespace UnityEngine
 		public static void frame ()
 		{
 			Time.elapsed += Time.deltaTime;
-			foreach (Rigidbody body in GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
+			foreach (Rigidbody body in active<Rigidbody>())
 				body.transform.position += body.velocity * Time.deltaTime;
-			foreach (MonoBehaviour b in behaviours().Where(b => !b.started)) {
+			foreach (MonoBehaviour b in active<MonoBehaviour>().Where(b => b.enabled && !b.started)) {
 				b.started = true;
 				b.call("Start");
 			}
@@ -372,13 +372,13 @@ namespace UnityEngine
 			Input.down = Input.up = false;
 			Input.keyUp = KeyCode.None;
 		}
-		static List<MonoBehaviour> behaviours ()
+		static List<T> active<T> () where T : Component
 		{
-			return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => b.enabled).ToList();
+			return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
 		}
 		static void run (Action<MonoBehaviour> phase)
 		{
-			foreach (MonoBehaviour b in behaviours().Where(b => b.started))
+			foreach (MonoBehaviour b in active<MonoBehaviour>().Where(b => b.enabled && b.started))
 				if (b.gameObject != null && b.enabled)
 					phase(b);
 		}
