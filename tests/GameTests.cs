@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job of shared/PLAN.md played through the start's scene and input, as a player would.</summary>
+/// <summary>Each job of the game played through the start's scene and input, as a player would.</summary>
 public class GameTests
 {
 	const string twoPlayers = "mode two\npref playername Ann\npref opponentname Bob\npref ft 1\nload\nwait 0.1\n";
@@ -55,7 +55,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J1_start_shows_the_help_until_a_tap_stores_ft_and_puts_player_one_up ()
+	public void start_shows_the_help_until_a_tap_stores_ft_and_puts_player_one_up ()
 	{
 		string[] s = screens(play("mode two\nload\nwait 0.1\nscreen\ntap 640 400\nwait 0.1\nscreen\nload\nwait 0.1\nscreen\n"));
 		Assert.StartsWith("[dark] [help_bg] <LabelStyle> <pause> [score_bg_left_wari] [score_bg_rite]", s[0]);
@@ -69,7 +69,7 @@ public class GameTests
 	[Theory]
 	[InlineData("drag 640 100 840 400", 1)]
 	[InlineData("drag 640 100 440 400", -1)]
-	public void J2_an_upward_flick_rolls_the_ball_and_swings_it_to_the_side_of_the_drag (string drag, int side)
+	public void an_upward_flick_rolls_the_ball_and_swings_it_to_the_side_of_the_drag (string drag, int side)
 	{
 		string output = play(twoPlayers + drag + "\nwait 2\nscreen\n");
 		Vector3 velocity = vector(output, "moving");
@@ -84,13 +84,13 @@ public class GameTests
 	[InlineData("drag 640 400 640 100", 0)]
 	[InlineData("key Escape\ndrag 640 100 640 400", 0)]
 	[InlineData(flick + "wait 1\n" + flick, 1)]
-	public void J2_short_long_downward_paused_or_second_drags_roll_nothing (string input, int rolls)
+	public void short_long_downward_paused_or_second_drags_roll_nothing (string input, int rolls)
 	{
 		Assert.Equal(rolls, count(play(twoPlayers + input + "\nwait 1\n"), "sound: ballrun"));
 	}
 
 	[Fact]
-	public void J3_tilt_moves_the_rolling_ball_sideways_only_while_tilt_is_on ()
+	public void tilt_moves_the_rolling_ball_sideways_only_while_tilt_is_on ()
 	{
 		string tilted = play(twoPlayers.Replace("mode two", "mode two tilt") + "tilt 0.5\n" + flick + "wait 1\nscreen\n");
 		string straight = play(twoPlayers + "tilt 0.5\n" + flick + "wait 1\nscreen\n");
@@ -99,7 +99,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_the_pins_hit_are_counted_in_a_pop_up_then_the_board_opens ()
+	public void the_pins_hit_are_counted_in_a_pop_up_then_the_board_opens ()
 	{
 		string output = play(twoPlayers + flick + "wait 3\nhit 2 1 3\nwait 1.5\nscreen\nwait 2.5\nscreen\n" + "tap 640 400\nwait 1.2\n" + roll("", seen: true));
 		string[] s = screens(output);
@@ -111,7 +111,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_a_tap_closes_the_board_and_the_next_roll_is_allowed_a_second_later ()
+	public void a_tap_closes_the_board_and_the_next_roll_is_allowed_a_second_later ()
 	{
 		string output = play(twoPlayers + flick + "wait 3\nhit 1\nwait 4\ntap 640 400\nwait 0.5\n" + flick + "wait 0.1\nscreen\nwait 0.5\n" + flick + "wait 0.1\n");
 		Assert.DoesNotContain("[dark]", screens(output)[0]);
@@ -119,7 +119,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_a_strike_or_a_second_roll_ends_the_frame_and_the_turn_passes ()
+	public void a_strike_or_a_second_roll_ends_the_frame_and_the_turn_passes ()
 	{
 		string input = twoPlayers + flick + "wait 3\nhit " + all + "\nwait 1.5\nscreen\nwait 2.5\ntap 640 400\nwait 1.2\nscreen\n" + roll("1") + roll("2 3") + "screen\n";
 		string[] machine = screens(play(input.Replace("mode two", "mode two machine")));
@@ -133,7 +133,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_strike_and_spare_bonuses_are_added_to_the_totals ()
+	public void strike_and_spare_bonuses_are_added_to_the_totals ()
 	{
 		string output = play(twoPlayers + roll(all, seen: true) + roll("") + roll("") + roll("1 2 3") + roll("4 5 6 7")
 			+ roll("1 2 3 4 5 6 7") + roll("8 9 10", seen: true) + roll("") + roll("") + roll("1 2 3 4 5") + roll("") + "screen\n");
@@ -144,7 +144,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_a_won_game_ends_with_the_winner_clap_banner_and_its_buttons ()
+	public void a_won_game_ends_with_the_winner_clap_banner_and_its_buttons ()
 	{
 		string strike = roll(all), gutter = roll("") + roll("");
 		string output = play(game("mode two", strike, roll("1") + roll(""), strike + strike + strike, roll("1 2 3 4 5 6 7 8 9") + roll("10") + roll("1 2 3 4 5", seen: true))
@@ -160,7 +160,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_a_drawn_game_after_last_frame_bonus_rolls_says_draw ()
+	public void a_drawn_game_after_last_frame_bonus_rolls_says_draw ()
 	{
 		string last = roll(all) + roll("1 2 3") + roll("4 5 6 7"), gutter = roll("") + roll("");
 		string[] s = screens(play(game("mode two", gutter, gutter, last, last.Replace("wait 4\n", "wait 1.5\nscreen\nwait 2.5\n"))));
@@ -169,7 +169,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8_against_the_computer_the_player_flicks_and_the_computer_rolls_by_itself ()
+	public void against_the_computer_the_player_flicks_and_the_computer_rolls_by_itself ()
 	{
 		const string six = "drag 640 100 640 250\nwait 1\n";
 		Assert.Equal(1, count(play(twoPlayers + six), "sound: ballrun"));
@@ -186,7 +186,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_pause_stops_time_until_escape_or_resume ()
+	public void pause_stops_time_until_escape_or_resume ()
 	{
 		string output = play(twoPlayers + flick + "wait 0.5\nkey Escape\nwait 0.1\nscreen\n" + flick + "wait 1\nscreen\nkey Escape\nwait 0.1\nscreen\n"
 			+ "tap 100 200\nwait 0.1\nscreen\ntap 900 400\nwait 0.1\nscreen\n");
@@ -203,7 +203,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J10_the_tween_camera_goes_down_the_lane_and_back_and_delaycam_lifts_it ()
+	public void the_tween_camera_goes_down_the_lane_and_back_and_delaycam_lifts_it ()
 	{
 		string[] s = screens(play(twoPlayers + "screen\nsend changecam\n" + flick + "wait 7\nscreen\nend\nwait 4\ntap 640 400\nwait 2.1\nscreen\n"
 			+ "send changecam\n" + flick + "wait 0.1\nscreen\nsend delaycam\nwait 0.1\nscreen\n"));
@@ -215,7 +215,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11_the_ball_bar_and_buttons_hide_while_a_roll_is_under_way ()
+	public void the_ball_bar_and_buttons_hide_while_a_roll_is_under_way ()
 	{
 		string[] s = screens(play(twoPlayers + "screen\nsend showballselectiondown\nwait 0.1\nscreen\n" + flick + "wait 0.1\nscreen\nwait 2\nend\nwait 1.2\nscreen\n"));
 		Assert.Contains("buttons: cambtn changeball\n", s[0]);
@@ -225,7 +225,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J12_sound_off_plays_no_sound ()
+	public void sound_off_plays_no_sound ()
 	{
 		Assert.DoesNotContain("sound:", play(twoPlayers + "pref sound 1\n" + roll("1 2")));
 	}
@@ -233,7 +233,7 @@ public class GameTests
 	[Theory]
 	[InlineData(1, true)]
 	[InlineData(0, false)]
-	public void J12_music_toggle_mutes_the_music_when_music_is_off (int music, bool muted)
+	public void music_toggle_mutes_the_music_when_music_is_off (int music, bool muted)
 	{
 		PlayerPrefs.SetInt("music", music);
 		GameObject g = new GameObject("music");
