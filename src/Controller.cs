@@ -114,12 +114,10 @@ public class Controller : MonoBehaviour {
 	}
 	public virtual void Update ()
 	{
-		bool isTrue = true;
-
 		// A tween camera and SmoothFollow would both move this transform, so the follow is turned
 		// off here.
 		if (istween) {
-			((SmoothFollow)GetComponent (typeof(SmoothFollow))).enabled = (false);
+			GetComponent<SmoothFollow> ().enabled = false;
 		}
 		if (hideballbar) {
 			cambtn.SetActive (false);
@@ -157,7 +155,7 @@ public class Controller : MonoBehaviour {
 							StartCoroutine(cam_move());
 						}
 						if (PlayerPrefs.GetInt ("sound") == 0) {
-							((AudioSource)GetComponent (typeof(AudioSource))).PlayOneShot (ballrun);
+							GetComponent<AudioSource> ().PlayOneShot (ballrun);
 						}
 						ball.GetComponent<Rigidbody>().AddTorque (500000,0,0);
 						ball.GetComponent<Rigidbody>().AddForce(0,0,force_factor);
@@ -182,13 +180,13 @@ public class Controller : MonoBehaviour {
 		// last state, so it does not flicker at one boundary.
 		float distance = Vector3.Distance (cube.transform.position,transform.position);
 		if (distance < 750) {
-			((SmoothFollow)GetComponent (typeof(SmoothFollow))).enabled = (false);
-			((Camera)cam.GetComponent (typeof(Camera))).rect = new Rect (0.1f, 0.1f, 0.3f, 0.3f);
+			GetComponent<SmoothFollow> ().enabled = false;
+			cam.GetComponent<Camera> ().rect = new Rect (0.1f, 0.1f, 0.3f, 0.3f);
 		} else if (distance > 850 && !istween) {
-			((SmoothFollow)GetComponent (typeof(SmoothFollow))).enabled = (true);
-			((Camera)cam.GetComponent (typeof(Camera))).rect = new Rect (0.1f, 0.1f, 0.2f, 0.2f);
+			GetComponent<SmoothFollow> ().enabled = true;
+			cam.GetComponent<Camera> ().rect = new Rect (0.1f, 0.1f, 0.2f, 0.2f);
 		} 	
-		if (touched == isTrue) {
+		if (touched) {
 			touched = false;
 			StartCoroutine(stepo());
 		}
@@ -218,7 +216,7 @@ public class Controller : MonoBehaviour {
 								StartCoroutine(cam_move());
 							}
 							if (PlayerPrefs.GetInt ("sound") == 0) {
-								((AudioSource)GetComponent (typeof(AudioSource))).PlayOneShot (ballrun);
+								GetComponent<AudioSource> ().PlayOneShot (ballrun);
 							}
 
 							ball.GetComponent<Rigidbody>().AddTorque (500000,0,0);
@@ -260,7 +258,7 @@ public class Controller : MonoBehaviour {
 					StartCoroutine(cam_move());
 				}
 				if (PlayerPrefs.GetInt("sound") == 0) {
-					((AudioSource)GetComponent (typeof(AudioSource))).PlayOneShot (ballrun);
+					GetComponent<AudioSource> ().PlayOneShot (ballrun);
 				}
 
 				ball.GetComponent<Rigidbody>().AddTorque (500000,0,0);
@@ -336,32 +334,32 @@ public class Controller : MonoBehaviour {
 	public virtual void score_calculator ()
 	{
 		for (int i = 0; i < 10; i++) {
-			tscore1 [i] = (int)((score1 [i]) + (score11 [i]));
-			tscore2 [i] = (int)((score2 [i]) + (score22 [i]));
+			tscore1 [i] = score1 [i] + score11 [i];
+			tscore2 [i] = score2 [i] + score22 [i];
 		}
-		total1 = (int)(tscore1 [0] + tscore1 [1] + tscore1 [2] + tscore1 [3] + tscore1 [4] + tscore1 [5] + tscore1 [6] + tscore1 [7] + tscore1 [8] + tscore1 [9]);
-		total2 = (int)(tscore2 [0] + tscore2 [1] + tscore2 [2] + tscore2 [3] + tscore2 [4] + tscore2 [5] + tscore2 [6] + tscore2 [7] + tscore2 [8] + tscore2 [9]);
+		total1 = tscore1 [0] + tscore1 [1] + tscore1 [2] + tscore1 [3] + tscore1 [4] + tscore1 [5] + tscore1 [6] + tscore1 [7] + tscore1 [8] + tscore1 [9];
+		total2 = tscore2 [0] + tscore2 [1] + tscore2 [2] + tscore2 [3] + tscore2 [4] + tscore2 [5] + tscore2 [6] + tscore2 [7] + tscore2 [8] + tscore2 [9];
 		for (int j = 0; j < 10; j++) {
 			// Strike bonus. If the next frame is also a strike, the bonus is 10 plus the first
 			// roll of the frame after that. Otherwise it is both rolls of the next frame. Example:
 			// X, X, 7 gives this frame 10 + 10 + 7 = 27.
 			if (score1 [j] == 10) {
 				if (score1 [j + 1] == 10) {
-					total1 = (int)(total1) + 10 + (int)(score1 [j + 2]);
+					total1 += 10 + score1 [j + 2];
 				} else {
-					total1 = (int)(total1) + (int)(score1 [j + 1]) + (int)(score11 [j + 1]);
+					total1 += score1 [j + 1] + score11 [j + 1];
 				}
 			} else if (tscore1 [j] == 10) {
-				total1 += (int)(score1 [j + 1]);
+				total1 += score1 [j + 1];
 			}
 			if (score2 [j] == 10) {
 				if (score2 [j + 1] == 10) {
-					total2 = (int)(total2) + 10 + (int)(score2 [j + 2]);
+					total2 += 10 + score2 [j + 2];
 				} else {
-					total2 = (int)(total2) + (int)(score2 [j + 1]) + (int)(score22 [j + 1]);
+					total2 += score2 [j + 1] + score22 [j + 1];
 				}
 			} else if (tscore2 [j] == 10) {
-				total2 += (int)(score2 [j + 1]);
+				total2 += score2 [j + 1];
 			}
 		}
 	}
@@ -521,8 +519,8 @@ public class Controller : MonoBehaviour {
 	{
 		// The GUI is laid out at 1280x800 and scaled to the screen on each axis separately. So
 		// rectangles below use native coordinates, and the aspect ratio is not kept.
-		float m_ScreenAspectWidth = (float)Screen.width / native_width;
-		float m_ScreenAspectHeight= (float)Screen.height / native_height;
+		float m_ScreenAspectWidth = Screen.width / native_width;
+		float m_ScreenAspectHeight= Screen.height / native_height;
 		
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(m_ScreenAspectWidth, m_ScreenAspectHeight, 1));
 		if (isgo && !menuscript.aimode) {
@@ -727,9 +725,7 @@ public class Controller : MonoBehaviour {
 	/// </summary>
 	public virtual void changecam ()
 	{
-		bool isTrue = true;
-
-		if (istween == isTrue) {
+		if (istween) {
 			istween = false;
 		} else if (!istween){
 			istween = true;

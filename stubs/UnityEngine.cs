@@ -87,7 +87,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public new string name { get { return gameObject.name; } }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent (Type type) { return gameObject.GetComponent(type); }
 		internal virtual Component copy (GameObject owner)
 		{
 			Component c = (Component)MemberwiseClone();
