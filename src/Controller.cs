@@ -172,7 +172,7 @@ public class Controller : MonoBehaviour {
 					angle.Clear ();
 				} else if (Input.GetMouseButton (0)) {
 					endPos = Input.mousePosition;
-					angle.Add (Mathf.Atan2 (endPos.y - startPos.y, endPos.x - startPos.x) * 180 / 3.1415927f);
+					angle.Add (Mathf.Atan2 (endPos.y - startPos.y, endPos.x - startPos.x) * 180 / Mathf.PI);
 				}
 			
 		}
@@ -232,7 +232,7 @@ public class Controller : MonoBehaviour {
 						angle.Clear ();
 					} else if (Input.GetMouseButton (0)) {
 						endPos = Input.mousePosition;
-						angle.Add (Mathf.Atan2 (endPos.y - startPos.y, endPos.x - startPos.x) * 180 / 3.1415927f);
+						angle.Add (Mathf.Atan2 (endPos.y - startPos.y, endPos.x - startPos.x) * 180 / Mathf.PI);
 					}
 				}
 			}
@@ -275,7 +275,7 @@ public class Controller : MonoBehaviour {
 				// One sample is left in angle after the computer roll. It is not used here, since
 				// the next mouse press or valid flick clears it.
 				endPos = Input.mousePosition;
-				angle.Add(Mathf.Atan2(endPos.y - startPos.y, endPos.x - startPos.x) * 180 / 3.1415927f);
+				angle.Add(Mathf.Atan2(endPos.y - startPos.y, endPos.x - startPos.x) * 180 / Mathf.PI);
 			}
 		}
 		if (stopa) {
@@ -522,16 +522,16 @@ public class Controller : MonoBehaviour {
 		float m_ScreenAspectWidth = Screen.width / native_width;
 		float m_ScreenAspectHeight= Screen.height / native_height;
 		
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(m_ScreenAspectWidth, m_ScreenAspectHeight, 1));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(m_ScreenAspectWidth, m_ScreenAspectHeight, 1));
 		if (isgo && !menuscript.aimode) {
 			GUI.DrawTexture (new Rect (0,0,native_width,native_height),dark);
 			GUI.DrawTexture(new Rect(155,179,970,442),gameover);
 			if (total1 > total2) {
-				GUI.Label (new Rect (0,310,1280,100),PlayerPrefs.GetString("playername")+" WINS",GameOverStyle);
+				GUI.Label (new Rect (0,310,native_width,100),PlayerPrefs.GetString("playername")+" WINS",GameOverStyle);
 			} else if (total1 < total2) {
-				GUI.Label (new Rect (0,310,1280,100),PlayerPrefs.GetString("opponentname")+ " WINS",GameOverStyle);
+				GUI.Label (new Rect (0,310,native_width,100),PlayerPrefs.GetString("opponentname")+ " WINS",GameOverStyle);
 			} else if (total1 == total2) {
-				GUI.Label (new Rect (0,310,1280,100),"GAME DRAW...",GameOverStyle);
+				GUI.Label (new Rect (0,310,native_width,100),"GAME DRAW...",GameOverStyle);
 			}
 			if (GUI.Button(new Rect(400, 430,242,84),"",mmenu)) {
 				flick = false;
@@ -603,18 +603,18 @@ public class Controller : MonoBehaviour {
 		} else {
 			if (help_show) {
 				GUI.DrawTexture(new Rect(0, 0, native_width, native_height),dark);
-				GUI.DrawTexture(new Rect(0,0,1280,800),help_bg);
-				if (GUI.Button (new Rect (0,0,1280,800),"",LabelStyle)) {
+				GUI.DrawTexture(new Rect(0,0,native_width,native_height),help_bg);
+				if (GUI.Button (new Rect (0,0,native_width,native_height),"",LabelStyle)) {
 					help_show = false;
 					PlayerPrefs.SetInt ("ft",1);
 				}
 			}
 			if (show_score) {
-				GUI.DrawTexture(new Rect(0,0,1280,800),dark);
+				GUI.DrawTexture(new Rect(0,0,native_width,native_height),dark);
 				// A full-screen clear button closes the score board. It sets the time scale back
 				// to 1, after the pop-up set it to 0, and moves the camera back. canplay turns on
 				// 1 s later.
-				if (GUI.Button (new Rect (0,0,1280,800),"",LabelStyle)) {
+				if (GUI.Button (new Rect (0,0,native_width,native_height),"",LabelStyle)) {
 					show_score = false;
 					Time.timeScale = 1;
 					StartCoroutine(cam_wapis());
@@ -648,10 +648,10 @@ public class Controller : MonoBehaviour {
 				}
 				if (p1turn) {
 					GUI.DrawTexture(new Rect(0,10,score_bg_left_wari.width,score_bg_left_wari.height),score_bg_left_wari);
-					GUI.DrawTexture(new Rect(1280-score_bg_rite.width,10,score_bg_rite.width,score_bg_rite.height),score_bg_rite);
+					GUI.DrawTexture(new Rect(native_width-score_bg_rite.width,10,score_bg_rite.width,score_bg_rite.height),score_bg_rite);
 				} else {
 					GUI.DrawTexture(new Rect(0,10,score_bg_left.width,score_bg_left.height),score_bg_left);
-					GUI.DrawTexture(new Rect(1280-score_bg_rite_wari.width,10,score_bg_rite_wari.width,score_bg_rite_wari.height),score_bg_rite_wari);
+					GUI.DrawTexture(new Rect(native_width-score_bg_rite_wari.width,10,score_bg_rite_wari.width,score_bg_rite_wari.height),score_bg_rite_wari);
 				}
 				if (!menuscript.aimode && !menuscript.ispractice) {
 					GUI.Label (new Rect(00,10,220,131),PlayerPrefs.GetString("playername"),NameStyle);
@@ -668,9 +668,9 @@ public class Controller : MonoBehaviour {
 				GUI.DrawTexture(new Rect (640 - frame_bg.width/2,10,frame_bg.width,70),frame_bg);
 				if (p1turn) {
 					// wari is a zero-based frame index, shown here counting from 1.
-					GUI.Label(new Rect(0,10,1280,70),"FRAME : " + (wari1+1).ToString(),LabelStyle);
+					GUI.Label(new Rect(0,10,native_width,70),"FRAME : " + (wari1+1).ToString(),LabelStyle);
 				} else {
-					GUI.Label(new Rect(0,10,1280,70),"FRAME : " + (wari2+1).ToString(),LabelStyle);
+					GUI.Label(new Rect(0,10,native_width,70),"FRAME : " + (wari2+1).ToString(),LabelStyle);
 				}
 				if (spare_show) {
 					// The pop-up grows over about 2 s of scaled time. Lerp clamps to 1, so the

@@ -292,6 +292,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float PI = 3.14159274f;
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Clamp01 (float t) { return Math.Clamp(t, 0, 1); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01(t); }
