@@ -24,14 +24,14 @@ public class Controller : MonoBehaviour {
 	[System.NonSerialized]public static bool hideballbar;
 	private bool closetilt;
 	private bool istween;
-	private bool turn_turn;
+	private bool board_p1turn;
 	private bool help_show;
 	private bool spare_show;
 	private bool strike_show;
 	private bool pin_show;
 	private bool p1win;
 	private bool p1turn;
-	private bool stopa;
+	private bool settling;
 	private bool isgo;
 	private bool isgp;
 	private bool p2turn;
@@ -72,7 +72,7 @@ public class Controller : MonoBehaviour {
 	public int wari1;
 	public int wari2;
 	public Array angle = new Array();
-	private float mango;
+	private float popup_growth;
 	private float h_variable;
 	private float w_variable;
 	private float time_call;
@@ -102,7 +102,7 @@ public class Controller : MonoBehaviour {
 	{
 		help_show = PlayerPrefs.GetInt ("ft") == 0;
 		p1turn = true;
-		turn_turn = true;
+		board_p1turn = true;
 		rack ();
 		ball = Instantiate (ball_pre);
 		flick = false;
@@ -188,7 +188,7 @@ public class Controller : MonoBehaviour {
 		} 	
 		if (touched) {
 			touched = false;
-			StartCoroutine(stepo());
+			StartCoroutine(settle_wait());
 		}
 		if (menuscript.aimode) {	
 			if (canplay) {
@@ -278,12 +278,12 @@ public class Controller : MonoBehaviour {
 				angle.Add(Mathf.Atan2(endPos.y - startPos.y, endPos.x - startPos.x) * 180 / Mathf.PI);
 			}
 		}
-		if (stopa) {
+		if (settling) {
 			// The roll counts as settled only when every pin is destroyed or moving slower than
-			// 0.5. Only then does regen run and the score show. Any fast-moving pin keeps stopa
+			// 0.5. Only then does regen run and the score show. Any fast-moving pin keeps settling
 			// set and is checked again next frame.
 			if ((pin1 == null || pin1.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin1.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin2 == null || pin2.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin2.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin3 == null || pin3.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin3.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin4 == null || pin4.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin4.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin5 == null || pin5.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin5.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin6 == null || pin6.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin6.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin7 == null || pin7.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin7.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin8 == null || pin8.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin8.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin9 == null || pin9.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin9.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f))) && (pin10 == null || pin10.GetComponent<Rigidbody>().velocity == Vector3.zero || !((pin10.GetComponent<Rigidbody>().velocity.magnitude >= 0.5f)))) {
-				stopa = false;
+				settling = false;
 				StartCoroutine(regen());
 			}
 		}
@@ -363,10 +363,10 @@ public class Controller : MonoBehaviour {
 			}
 		}
 	}
-	public virtual IEnumerator stepo ()
+	public virtual IEnumerator settle_wait ()
 	{
 		yield return new WaitForSeconds(1);
-		stopa = true;
+		settling = true;
 	}
 	public virtual void delaycam ()
 	{
@@ -393,7 +393,7 @@ public class Controller : MonoBehaviour {
 		strike_show = remaining == 0 && shots == 1;
 		spare_show = remaining == 0 && shots == 2;
 		pin_show = remaining > 0;
-		turn_turn = p1turn;
+		board_p1turn = p1turn;
 		foreach (GameObject p in new GameObject[] {pin1, pin2, pin3, pin4, pin5, pin6, pin7, pin8, pin9, pin10}) {
 			if (standing (p) == 0)
 				Destroy (p);
@@ -492,7 +492,7 @@ public class Controller : MonoBehaviour {
 		iTween.MoveTo(gameObject,new Vector3(-804, 248, 900),6.5f);
 		iTween.RotateTo(gameObject,new Vector3(10, 0, 0),6.5f);
 	}
-	public virtual IEnumerator cam_wapis ()
+	public virtual IEnumerator cam_back ()
 	{
 		iTween.MoveTo(gameObject,new Vector3(-817, 95, -1180),2);
 		iTween.RotateTo(gameObject,new Vector3(5, 0, 0),2);
@@ -617,11 +617,11 @@ public class Controller : MonoBehaviour {
 				if (GUI.Button (new Rect (0,0,native_width,native_height),"",LabelStyle)) {
 					show_score = false;
 					Time.timeScale = 1;
-					StartCoroutine(cam_wapis());
+					StartCoroutine(cam_back());
 				}
 				// Totals are worked out again on every OnGUI call while the board shows.
 				score_calculator();
-				if (turn_turn) {
+				if (board_p1turn) {
 					GUI.DrawTexture(new Rect(160,100,960,203),sc1_star);
 					GUI.DrawTexture(new Rect(160,426,960,203),Score2Background);
 				} else {
@@ -676,37 +676,37 @@ public class Controller : MonoBehaviour {
 					// The pop-up grows over about 2 s of scaled time. Lerp clamps to 1, so the
 					// width reaches the texture width exactly and the equality test ends the
 					// growth.
-					mango += Time.deltaTime/2;
-					w_variable =Mathf.Lerp(0,spare.width,mango);
-					h_variable = Mathf.Lerp(0,spare.height,mango);
+					popup_growth += Time.deltaTime/2;
+					w_variable =Mathf.Lerp(0,spare.width,popup_growth);
+					h_variable = Mathf.Lerp(0,spare.height,popup_growth);
 					GUI.DrawTexture(new Rect(native_width/2 - w_variable/2,native_height/2 - h_variable/2,w_variable,h_variable),spare);
 					if (w_variable == spare.width) {
 						spare_show = false;
-						mango = 0;
+						popup_growth = 0;
 						Time.timeScale = 0;
 						show_score = true;
 					}
 				} else if (strike_show) {
-					mango += Time.deltaTime/2;
-					w_variable =Mathf.Lerp(0,strike.width,mango);
-					h_variable = Mathf.Lerp(0,strike.height,mango);
+					popup_growth += Time.deltaTime/2;
+					w_variable =Mathf.Lerp(0,strike.width,popup_growth);
+					h_variable = Mathf.Lerp(0,strike.height,popup_growth);
 					GUI.DrawTexture(new Rect(native_width/2 - w_variable/2,native_height/2 - h_variable/2,w_variable,h_variable),strike);
 					if (w_variable == strike.width) {
 						strike_show = false;
-						mango = 0;
+						popup_growth = 0;
 						Time.timeScale = 0;
 						show_score = true;
 					}
 				} else if (pin_show) {
-					mango += Time.deltaTime/2;
+					popup_growth += Time.deltaTime/2;
 					// The texture chosen is the count of fallen pins, 10 minus remaining.
 					// remaining must stay between 1 and 10 to keep the index in 0 to 9.
-					w_variable =Mathf.Lerp(0,PinCountTextures[10-remaining].width,mango);
-					h_variable = Mathf.Lerp(0,PinCountTextures[10-remaining].height,mango);
+					w_variable =Mathf.Lerp(0,PinCountTextures[10-remaining].width,popup_growth);
+					h_variable = Mathf.Lerp(0,PinCountTextures[10-remaining].height,popup_growth);
 					GUI.DrawTexture(new Rect(native_width/2 - w_variable/2,native_height/2 - h_variable/2,w_variable,h_variable),PinCountTextures[10-remaining]);
 					if (w_variable == PinCountTextures[10-remaining].width) {
 						pin_show = false;
-						mango = 0;
+						popup_growth = 0;
 						Time.timeScale = 0;
 						show_score = true;
 					}
